@@ -7,8 +7,6 @@ using System.Windows.Forms;
 
 namespace FC2Live
 {
-	/* コールバックメソッド */
-	delegate void CommentReceiver(string strJson);
 
 	// クライアントからの受信待ち状態に必要な情報を格納するクラス
 	class StateObject : IDisposable
