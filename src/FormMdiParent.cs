@@ -158,6 +158,7 @@ namespace FC2Live {
 					System.IO.Stream iconstream = wResp.GetResponseStream();
 					this.m_defaultImage = new Bitmap(System.Drawing.Image.FromStream(iconstream) as Bitmap, 24, 24);
 				}
+				wResp.Close();
 
 				wReq = WebRequest.Create(Properties.Settings.Default.Image1);
 				wReq.CachePolicy = new RequestCachePolicy(RequestCacheLevel.Default);
@@ -171,6 +172,7 @@ namespace FC2Live {
 				} else {
 					loginImage = new Bitmap(120, 90);
 				}
+				wResp.Close();
 
 				wReq = WebRequest.Create(Properties.Settings.Default.Image2);
 				wReq.CachePolicy = new RequestCachePolicy(RequestCacheLevel.Default);
@@ -184,6 +186,7 @@ namespace FC2Live {
 				} else {
 					rankingImage = loginImage;
 				}
+				wResp.Close();
 
 				int mw = Math.Max(loginImage.Width, rankingImage.Width);
 
@@ -404,6 +407,7 @@ namespace FC2Live {
 						} else {
 							icon_image = (Bitmap)m_defaultImage;
 						}
+						wResp.Close();
 					}
 
 					// create child window
