@@ -31,7 +31,17 @@ namespace FC2Live.Tests
 			foreach (SettingElement setting in section.Settings)
 				Properties.Settings.Default[setting.Name] = setting.Value.ValueXml.InnerText;
 			Service.Start();
+			File.Delete(SettingFile);
 		}
+
+		// FC2Live.dat: 実行ファイル (ここではテストホスト) の拡張子を dat にしたもの
+		public static string SettingFile
+		{
+			get { string exe = Environment.GetCommandLineArgs()[0]; return exe.Substring(0, exe.Length - 3) + "dat"; }
+		}
+
+		// 起動したときのステータスバー
+		public static string StartStatus;
 
 		// 棒読みちゃんの代役が書いた読み上げ
 		public static string Talk { get { return talk.ToString(); } }
@@ -48,7 +58,7 @@ namespace FC2Live.Tests
 						form = new FormMdiParent();
 						// 1 つ目のコマンドライン引数 (コメントログ)
 						Field(form, "commandline", new[] { Environment.GetCommandLineArgs()[0], Log });
-						form.Load += (s, e) => ready.Set();
+						form.Load += (s, e) => { StartStatus = Status; ready.Set(); };
 						Application.Run(form);
 					});
 					thread.SetApartmentState(ApartmentState.STA);
@@ -101,6 +111,7 @@ namespace FC2Live.Tests
 		// 配信者のプレイヤーと同じく、コメントを 1 件 JSON で送る
 		public static string Send(string channel, string user, string comment, int ng = 0, int tip = 0, int total = 0)
 		{
+			Assert.NotNull(Form);
 			var info = new CommentInfo { channel = channel, username = user, comment = comment, ng_flg = ng, tip = tip, tip_total = total, userid_hash = user, time = "1765368000000" };
 			var ms = new MemoryStream();
 			new DataContractJsonSerializer(typeof(CommentInfo)).WriteObject(ms, info);
@@ -114,6 +125,13 @@ namespace FC2Live.Tests
 		{
 			Wait(() => Form.MdiChildren.Any(f => (string)f.Tag == id));
 			return Get(() => (FormComment)Form.MdiChildren.First(f => (string)f.Tag == id));
+		}
+
+		// 行の 名前|コメント|時刻|アイコン
+		public static string[] Rows(FormComment child)
+		{
+			return Get(() => child.listView1.Items.Cast<ListViewItem>()
+				.Select(i => i.Text + "|" + i.SubItems[1].Text + "|" + i.SubItems[2].Text + "|" + i.ImageIndex).ToArray());
 		}
 
 		public static object Field(object o, string name, object value = null)

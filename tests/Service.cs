@@ -12,7 +12,7 @@ namespace FC2Live.Tests
 	static class Service
 	{
 		public const string Url = "http://127.0.0.1:18080";
-		public static readonly ConcurrentDictionary<string, int> Hits = new ConcurrentDictionary<string, int>();
+		public static readonly ConcurrentQueue<string> Requests = new ConcurrentQueue<string>();
 
 		public static void Start()
 		{
@@ -25,7 +25,7 @@ namespace FC2Live.Tests
 		static void Answer(HttpListenerContext c)
 		{
 			string path = c.Request.Url.AbsolutePath;
-			Hits.AddOrUpdate(path, 1, (k, n) => n + 1);
+			Requests.Enqueue(c.Request.Url.PathAndQuery);
 			byte[] body;
 			if (path.StartsWith("/r/"))
 			{
@@ -35,9 +35,10 @@ namespace FC2Live.Tests
 			}
 			if (path.EndsWith("memberApi.php"))
 			{
+				// 0 で始まる ID は配信が無く、9 で始まる ID は名前と画像が無い
 				string id = c.Request.QueryString["streamid"];
-				body = Encoding.UTF8.GetBytes(id == "100" ? Member("配信者", "番組 &amp; 雑談", Url + "/img/ch.png")
-					: id == "200" ? Member("", "名無しの番組", "") : "{\"status\":0}");
+				body = Encoding.UTF8.GetBytes(id.StartsWith("0") ? "{\"status\":0}" : id.StartsWith("9") ? Member("", "番組" + id, "")
+					: Member("配信者" + id, "番組" + id + " &amp; 雑談", Url + "/img/ch.png"));
 			}
 			else
 			{

@@ -13,7 +13,7 @@ namespace FC2Live.Tests
 		{
 			var form = App.Form;
 			string version = "FC2Live バージョン " + typeof(FormMdiParent).Assembly.GetName().Version;
-			Assert.Equal(version, App.Status);
+			Assert.Equal(version, App.StartStatus);
 			Assert.Contains(version + "が起動しました", App.Talk);
 			// Image1 と Image2 を 2x2 に並べた背景
 			Assert.Equal(new Size(240, 180), App.Get(() => form.BackgroundImage.Size));
