@@ -7,10 +7,12 @@ namespace FC2Live.Tests
 {
 	public class DialogTest
 	{
+		static IAsyncResult click;
+
 		// メニューから開いたダイアログ (ShowDialog の間も Invoke は通る)
 		static T Open<T>(string menu) where T : Form
 		{
-			App.Form.BeginInvoke((Action)(() => App.Menu(menu).PerformClick()));
+			click = App.Form.BeginInvoke((Action)(() => App.Menu(menu).PerformClick()));
 			App.Wait(() => Application.OpenForms.OfType<T>().Any());
 			return App.Get(() => Application.OpenForms.OfType<T>().First());
 		}
@@ -28,7 +30,7 @@ namespace FC2Live.Tests
 				option.checkBox_TipSound.Checked = false;
 				((Button)option.AcceptButton).PerformClick();
 			});
-			App.Wait(() => !Application.OpenForms.OfType<FormOption>().Any());
+			App.Form.EndInvoke(click);
 			var settings = Properties.Settings.Default;
 			Assert.Equal(new object[] { 7u, 40u, false }, new object[] { settings.CommentLength, settings.TalkLength, settings.TipSound });
 			settings.CommentLength = 0;
@@ -43,7 +45,7 @@ namespace FC2Live.Tests
 			App.Do(() => option.checkBox_ArashiFilter.Checked = false);
 			Assert.False(App.Get(() => option.numericUpDown1.Enabled || option.numericUpDown2.Enabled));
 			App.Do(() => ((Button)option.CancelButton).PerformClick());
-			App.Wait(() => !Application.OpenForms.OfType<FormOption>().Any());
+			App.Form.EndInvoke(click);
 			Assert.Equal(3u, Properties.Settings.Default.CommentLength);
 			Properties.Settings.Default.CommentLength = 0;
 		}
@@ -57,7 +59,7 @@ namespace FC2Live.Tests
 			Assert.Contains("バージョン " + typeof(FormMdiParent).Assembly.GetName().Version, texts);
 			Assert.NotNull(App.Get(() => ((PictureBox)about.Controls["logoPictureBox"]).Image));
 			App.Do(() => ((Button)about.AcceptButton).PerformClick());
-			App.Wait(() => !Application.OpenForms.OfType<AboutBox1>().Any());
+			App.Form.EndInvoke(click);
 		}
 	}
 }

@@ -9,7 +9,7 @@ namespace FC2Live.Tests
 	public class StartTest
 	{
 		[Fact]
-		public void StartsAnnouncesAndAnswersThePolicyRequest()
+		public void StartsAndAnnouncesItsVersion()
 		{
 			var form = App.Form;
 			string version = "FC2Live バージョン " + typeof(FormMdiParent).Assembly.GetName().Version;
@@ -17,7 +17,12 @@ namespace FC2Live.Tests
 			Assert.Contains(version + "が起動しました", App.Talk);
 			// Image1 と Image2 を 2x2 に並べた背景
 			Assert.Equal(new Size(240, 180), App.Get(() => form.BackgroundImage.Size));
+		}
 
+		[Fact]
+		public void AnswersTheFlashPolicyRequest()
+		{
+			Assert.NotNull(App.Form);
 			using (var client = new TcpClient("127.0.0.1", App.Port))
 			{
 				var stream = client.GetStream();
