@@ -108,6 +108,9 @@ namespace FC2Live.Tests
 			return null;
 		}
 
+		// Send が送る time (1765368000000 ミリ秒) の現地時刻
+		public static readonly DateTime SentAt = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).AddSeconds(1765368000).ToLocalTime();
+
 		// 配信者のプレイヤーと同じく、コメントを 1 件 JSON で送る
 		public static string Send(string channel, string user, string comment, int ng = 0, int tip = 0, int total = 0)
 		{

@@ -11,7 +11,7 @@ namespace FC2Live.Tests
 {
 	public class CommentTest
 	{
-		static readonly string Time = string.Format("{0:HH:mm:ss}", new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).AddSeconds(1765368000).ToLocalTime());
+		static readonly string Time = string.Format("{0:HH}:{0:mm}:{0:ss}", App.SentAt);
 
 		[Fact]
 		public void FirstCommentOpensTheChannelWindowAndLaterOnesJoinIt()

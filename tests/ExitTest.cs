@@ -58,7 +58,7 @@ namespace FC2Live.Tests
 				new object[] { new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { file }), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy) }));
 			var child = App.Child("401");
 			Thread.Sleep(1000);
-			string date = string.Format("{0:yyyy}/{0:MM}/{0:dd} {0:HH}:{0:mm}:{0:ss}", new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).AddSeconds(1765368000).ToLocalTime());
+			string date = string.Format("{0:yyyy}/{0:MM}/{0:dd} {0:HH}:{0:mm}:{0:ss}", App.SentAt);
 			Assert.Equal(new[] { "太郎|再生|" + date + "|3" }, App.Rows(child));
 		}
 	}

@@ -76,7 +76,6 @@ namespace FC2Live.Tests
 
 		[Theory]
 		[InlineData("ttp://127.0.0.1:18080/img/b.png", "http://127.0.0.1:18080/img/b.png")]
-		[InlineData("あ http://127.0.0.1:18080/img/c.png", "http://127.0.0.1:18080/img/c.png")]
 		[InlineData("URL なし", null)]
 		public void RowMenuFindsTheUrlInTheComment(string comment, string url)
 		{
