@@ -26,6 +26,8 @@ namespace FC2Live.Tests
 		static App()
 		{
 			Console.SetOut(TextWriter.Synchronized(talk));
+			// 初めての機械でも FormMdiParent の設定の移行 (Upgrade) が下の値を消さないよう、版を合わせておく
+			Properties.Settings.Default.AppVersion = typeof(FormMdiParent).Assembly.GetName().Version.ToString();
 			// Mono の設定は実行ファイルの .config から読むので、このテストの App.config の値を渡す
 			var section = (ClientSettingsSection)ConfigurationManager.GetSection("applicationSettings/FC2Live.Properties.Settings");
 			foreach (SettingElement setting in section.Settings)
