@@ -77,6 +77,7 @@ namespace FC2Live.Tests
 		[Theory]
 		[InlineData("ttp://127.0.0.1:18080/img/b.png", "http://127.0.0.1:18080/img/b.png")]
 		[InlineData("URL なし", null)]
+		[InlineData("つながらない http://127.0.0.1:18099/c.png", "http://127.0.0.1:18099/c.png")]
 		public void RowMenuFindsTheUrlInTheComment(string comment, string url)
 		{
 			App.Send("204", "太郎", comment);

@@ -390,21 +390,21 @@ namespace FC2Live
 							}
 						}
 					}
-					this.ToolStripMenuItem_NavigateComment.Visible = true;
-					if (relocateUrl != navigateUrl)
-					{
-						this.ToolStripMenuItem_NavigateComment.Text = string.Format("【{0}】に移動する",
-							strconverter.Shorten(navigateUrl, 20) + " ⇒ " + strconverter.Shorten(relocateUrl, 50));
-					}
-					else
-					{
-						this.ToolStripMenuItem_NavigateComment.Text = string.Format("【{0}】に移動する", strconverter.Shorten(relocateUrl, 20));
-					}
-					this.ToolStripMenuItem_NavigateComment.Tag = relocateUrl;
 				}
 				catch
 				{
 				}
+				this.ToolStripMenuItem_NavigateComment.Visible = true;
+				if (relocateUrl != navigateUrl)
+				{
+					this.ToolStripMenuItem_NavigateComment.Text = string.Format("【{0}】に移動する",
+						strconverter.Shorten(navigateUrl, 20) + " ⇒ " + strconverter.Shorten(relocateUrl, 50));
+				}
+				else
+				{
+					this.ToolStripMenuItem_NavigateComment.Text = string.Format("【{0}】に移動する", strconverter.Shorten(relocateUrl, 20));
+				}
+				this.ToolStripMenuItem_NavigateComment.Tag = relocateUrl;
 			}
 		}
 
