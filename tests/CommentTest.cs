@@ -5,6 +5,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Web;
+using System.Windows.Forms;
 using Xunit;
 
 namespace FC2Live.Tests
@@ -54,6 +55,26 @@ namespace FC2Live.Tests
 			Assert.Contains("太郎|再生チップ(合計600ポイント)|" + Time + "|6", rows);
 			Assert.Contains("太郎|NGチップ|" + Time + "|1", rows);
 			Assert.Equal("100ポイント入りました。", App.Get(() => ((System.Windows.Forms.ToolTip)App.Field(child, "toolTip1")).ToolTipTitle));
+		}
+
+		[Fact]
+		public void AnItemOfAnotherListIsRefusedWithoutDroppingRows()
+		{
+			App.Send("106", "太郎", "一行目");
+			var child = App.Child("106");
+			App.Wait(() => child.listView1.Items.Count == 1);
+			var item = new ListViewItem("花子") { Tag = new CommentInfo() };
+			new ListView().Items.Add(item);
+			// 行を消しても入らない項目で、UI スレッドが止まらず行も消えない
+			var call = child.BeginInvoke((Action)(() =>
+			{
+				for (int i = 0; i < 10; i++)
+					child.AddCommentItem(new ListViewItem("太郎") { Tag = new CommentInfo() });
+				Assert.Throws<ArgumentException>(() => child.AddCommentItem(item));
+			}));
+			Assert.True(call.AsyncWaitHandle.WaitOne(5000));
+			child.EndInvoke(call);
+			Assert.Equal(11, App.Get(() => child.listView1.Items.Count));
 		}
 
 		[Fact]

@@ -132,9 +132,14 @@ namespace FC2Live
 				{
 					this.listView1.Items.Add(lvi);
 				}
+				catch (ArgumentException)
+				{
+					throw;
+				}
 				catch
 				{
 					int t = this.listView1.Items.Count / 10;
+					if (t == 0) throw;
 					for (int i = 0; i < t; i++)
 					{
 						this.listView1.Items[0].Remove();
