@@ -39,7 +39,7 @@ namespace FC2Live {
 		private const int DEFAULT_FLASHPLAYER_PORT = 8888;
 
 		// comment server
-		private TcpServer m_bouyomichan_bridge;
+		private TcpServer m_comment_server;
 		// bouyomi-chan connector
 		private BouyomiChanClient m_bouyomichan;
 		// default channel image
@@ -136,7 +136,7 @@ namespace FC2Live {
 
 			// comment server created.
 			try {
-				this.m_bouyomichan_bridge = new TcpServer(port, new CommentReceiver(OnReceiveComment));
+				this.m_comment_server = new TcpServer(port, new CommentReceiver(OnReceiveComment));
 			} catch (Exception ex) {
 				if ( ((SocketException)ex).ErrorCode == 10048) {
 					MessageBox.Show("アドレスは既に使用中です", m_appname, MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -524,7 +524,7 @@ namespace FC2Live {
 		}
 
 		private void FormMdiParent_Load(object sender, EventArgs e) {
-			if (this.m_bouyomichan_bridge==null) {
+			if (this.m_comment_server==null) {
 				this.Close();
 			} else {
 				string appversion = " バージョン " + Assembly.GetExecutingAssembly().GetName().Version.ToString();
@@ -809,11 +809,10 @@ namespace FC2Live {
 		 */	
 		private void settingMigration() {
 
-			Assembly ass = Assembly.GetExecutingAssembly();
-			string m_appname = Assembly.GetExecutingAssembly().GetName().Name;
+			Assembly assembly = Assembly.GetExecutingAssembly();
 
 			try {
-				string nowversion = ass.GetName().Version.ToString();
+				string nowversion = assembly.GetName().Version.ToString();
 
 				if (nowversion.Equals(FC2Live.Properties.Settings.Default.AppVersion))
 					return;

@@ -76,7 +76,7 @@ namespace FC2Live.Tests
 		{
 			Do(() => Menu("終了(&X)").PerformClick());
 			thread.Join();
-			((Socket)Field(form, "m_bouyomichan_bridge")).Close();
+			((Socket)Field(form, "m_comment_server")).Close();
 			form = null;
 		}
 
