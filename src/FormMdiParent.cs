@@ -118,8 +118,7 @@ namespace FC2Live {
 			XmlDocument xml = new XmlDocument();
 			xml.XmlResolver = null;
 
-			string s1 = Properties.Settings.Default.PolicyFile;
-			xml.LoadXml(s1);
+			xml.LoadXml(Properties.Settings.Default.PolicyFile);
 
 			XmlNodeList nodes = xml.GetElementsByTagName("allow-access-from");
 
@@ -138,7 +137,7 @@ namespace FC2Live {
 			try {
 				this.m_comment_server = new TcpServer(port, new CommentReceiver(OnReceiveComment));
 			} catch (Exception ex) {
-				if ( ((SocketException)ex).ErrorCode == 10048) {
+				if ( ((SocketException)ex).SocketErrorCode == SocketError.AddressAlreadyInUse) {
 					MessageBox.Show("アドレスは既に使用中です", m_appname, MessageBoxButtons.OK, MessageBoxIcon.Error);
 					return;
 				}
@@ -156,7 +155,7 @@ namespace FC2Live {
 				WebResponse wResp = wReq.GetResponse();
 				if (wResp.ContentLength> 0) {
 					System.IO.Stream iconstream = wResp.GetResponseStream();
-					this.m_defaultImage = new Bitmap(System.Drawing.Image.FromStream(iconstream) as Bitmap, 24, 24);
+					this.m_defaultImage = new Bitmap(System.Drawing.Image.FromStream(iconstream), 24, 24);
 				}
 				wResp.Close();
 
@@ -168,7 +167,7 @@ namespace FC2Live {
 
 				if (wResp.ContentLength > 0) {
 					System.IO.Stream iconstream = wResp.GetResponseStream();
-					loginImage = System.Drawing.Image.FromStream(iconstream) as Bitmap;
+					loginImage = System.Drawing.Image.FromStream(iconstream);
 				} else {
 					loginImage = new Bitmap(120, 90);
 				}
@@ -182,7 +181,7 @@ namespace FC2Live {
 
 				if (wResp.ContentLength > 0) {
 					System.IO.Stream iconstream = wResp.GetResponseStream();
-					rankingImage = System.Drawing.Image.FromStream(iconstream) as Bitmap;
+					rankingImage = System.Drawing.Image.FromStream(iconstream);
 				} else {
 					rankingImage = loginImage;
 				}
@@ -300,8 +299,7 @@ namespace FC2Live {
 					string id = info.channel;
 
 					// time stamp calc
-					string unixtime = info.time;
-					DateTime date = UNIX_EPOCH.AddSeconds(double.Parse(unixtime) / 1000);
+					DateTime date = UNIX_EPOCH.AddSeconds(double.Parse(info.time) / 1000);
 
 					// comment to listview item
 					ListViewItem item = new ListViewItem();
@@ -356,13 +354,11 @@ namespace FC2Live {
 					if (Properties.Settings.Default.OpenChatUrl.EndsWith(id)) {
 						name = "オープンチャット";
 						prog_title = Properties.Settings.Default.OpenChatUrl;
-						DateTime now = DateTime.Now;
-						start_time = now.ToLongTimeString();
+						start_time = DateTime.Now.ToLongTimeString();
 					} else if (Properties.Settings.Default.AdultOpenChatUrl.EndsWith(id)) {
 						name = "アダルトオープンチャット";
 						prog_title = Properties.Settings.Default.AdultOpenChatUrl;
-						DateTime now = DateTime.Now;
-						start_time = now.ToLongTimeString();
+						start_time = DateTime.Now.ToLongTimeString();
 					} else {
 						// make api url
 						string url = api_url + "?streamid=" + id + "&channel=1&profile=1";
@@ -403,7 +399,7 @@ namespace FC2Live {
 						if (wResp.ContentLength> 0) {
 						Stream iconstream = wResp.GetResponseStream();
 						// icon resize to 24x24
-							icon_image = new Bitmap(System.Drawing.Image.FromStream(iconstream) as Bitmap, 24, 24);
+							icon_image = new Bitmap(System.Drawing.Image.FromStream(iconstream), 24, 24);
 						} else {
 							icon_image = (Bitmap)m_defaultImage;
 						}
