@@ -326,35 +326,33 @@ namespace FC2Live
 			ListViewItem lvi = listView1.SelectedItems[0];
 			string name=lvi.Text;
 			string comment = lvi.SubItems[1].Text;
-			string url;
 			int i;
 			string navigateUrl = null;
-            url = comment;
-            i=url.IndexOf("http://");
+            i=comment.IndexOf("http://");
             if (i > -1)
             {
-                navigateUrl = url.Substring(i);
+                navigateUrl = comment.Substring(i);
             }
             else
             {
-                i = url.IndexOf("ttp://");
+                i = comment.IndexOf("ttp://");
                 if (i > -1)
                 {
-                    navigateUrl = "h"+url.Substring(i);
+                    navigateUrl = "h"+comment.Substring(i);
                 }
                 else
                 {
-                    i=url.IndexOf("https://");
+                    i=comment.IndexOf("https://");
                     if (i > -1)
                     {
-                        navigateUrl = url.Substring(i);
+                        navigateUrl = comment.Substring(i);
                     }
                     else
                     {
-                        i = url.IndexOf("ttps://");
+                        i = comment.IndexOf("ttps://");
                         if (i > -1)
                         {
-                            navigateUrl = "h"+url.Substring(i);
+                            navigateUrl = "h"+comment.Substring(i);
                         }
                     }
                 }
